@@ -94,13 +94,12 @@ namespace AutoPresentation
             while (csvContents != "")
             {
                 int newLineIndex = csvContents.IndexOf('\n');
-                // The line is taken together with its '\n' (and any '\r' before it), so the last
-                // cell of each line keeps those characters, unlike the file loader, where ReadLine
-                // strips them.
+                // The line's '\n' (and any '\r' before it) is stripped below, as ReadLine does in
+                // the file loader.
                 incomingText = newLineIndex < 0 ? csvContents : csvContents.Substring(0, newLineIndex + 1);
                 csvContents = newLineIndex < 0 ? "" : csvContents.Substring(newLineIndex + 1);
 
-                fullText = incomingText;
+                fullText = incomingText.TrimEnd('\r', '\n');
 
                 if (fullText != "")
                 {
@@ -191,7 +190,7 @@ namespace AutoPresentation
                 incomingText = newLineIndex < 0 ? csvContents : csvContents.Substring(0, newLineIndex + 1);
                 csvContents = newLineIndex < 0 ? "" : csvContents.Substring(newLineIndex + 1);
 
-                fullText = incomingText;
+                fullText = incomingText.TrimEnd('\r', '\n');
 
                 if (fullText != "")
                 {

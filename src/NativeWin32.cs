@@ -20,7 +20,7 @@ namespace AutoPresentation
         public const int SW_NORMAL = 1;
         public const int SW_MAXIMIZE = 3;
         public const int SW_MINIMIZE = 6;
-        public const int SW_HIDE = 11;
+        public const int SW_HIDE = 0;
 
         public const int WM_SYSCOMMAND = 0x112;
         public const int SC_CLOSE = 0xF060;
