@@ -20,7 +20,7 @@ namespace AutoPresentation
         private const int DefaultReadingSpeed = 5;
 
         /// <summary>
-        /// Fallback move count for CreateConfigruationFile; MainForm_Load also uses it when stored
+        /// Fallback move count for CreateConfigurationFile; MainForm_Load also uses it when stored
         /// settings cannot be applied.
         /// </summary>
         private const int DefaultNumberMovesPerPage = 20;
@@ -35,7 +35,7 @@ namespace AutoPresentation
         /// Holds the generated script text. It is rebuilt on every start and is empty until the
         /// first successful build.
         /// </summary>
-        private string confiigurationFileContents;
+        private string configurationFileContents;
 
         /// <summary>
         /// Captured once at construction. Later changes to the working directory do not move where
@@ -67,7 +67,7 @@ namespace AutoPresentation
             // Setup the paths of the required configuration/working files
             this.mainDirectory = Environment.CurrentDirectory;
 
-            this.confiigurationFileContents = "";
+            this.configurationFileContents = "";
         }
 
         /// <summary>
@@ -105,7 +105,7 @@ namespace AutoPresentation
         /// no keyword and are skipped when played. Example with speed 5 and 3 moves: "500", "3",
         /// "Wait,200", the Alt+Tab line, then three pairs of "Wait,500" and a down-arrow press.
         /// </summary>
-        private void CreateConfigruationFile()
+        private void CreateConfigurationFile()
         {
             // Create a configuration based on various user selected parameters.
             int presentingSpeed = Convert.ToInt32(this.presentingSpeedTrackBar.Value) * MainForm.TimeDelayFactor;  // Time delay after moving mouse between pages
@@ -145,7 +145,7 @@ namespace AutoPresentation
                     fileConfiguration += "SendKeys,\"{down}\"\r\n";
                 }
 
-                this.confiigurationFileContents = fileConfiguration;
+                this.configurationFileContents = fileConfiguration;
 
                 // Store the selected user settings (to make them persistent) using the Settings class
                 Properties.Settings.Default.PresentingSpeed = presentingSpeed / MainForm.TimeDelayFactor;
@@ -187,14 +187,14 @@ namespace AutoPresentation
                 // UI thread.
                 Application.DoEvents();
 
-                this.CreateConfigruationFile();
+                this.CreateConfigurationFile();
 
                 // Can run script in background
                 object argument = new object();
                 // The wrapped object is unused; DoWork reads only the two properties set below.
                 BackgroundScriptExecutionArguments args = new BackgroundScriptExecutionArguments(argument);
 
-                args.ScriptToExecute = this.confiigurationFileContents;
+                args.ScriptToExecute = this.configurationFileContents;
                 // One pass through the script. Cancellation is still checked before each row.
                 args.NumberRepeats = 1;
 
