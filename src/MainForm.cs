@@ -17,7 +17,7 @@ namespace AutoPresentation
         /// defaults that are used.
         /// </summary>
         private const int DefaultNumberPages = 20;
-        private const int DefaultReadingSpeed = 5;
+        private const int DefaultPresentingSpeed = 5;
 
         /// <summary>
         /// Fallback move count for CreateConfigurationFile; MainForm_Load also uses it when stored
@@ -161,15 +161,11 @@ namespace AutoPresentation
 
         }
 
-        /// <summary>
-        /// This handler is attached to startPresentingButton in InitializeComponent despite its
-        /// name.
-        /// </summary>
-        private void startReadingButton_Click(object sender, EventArgs e)
+        private void startPresentingButton_Click(object sender, EventArgs e)
         {
             // Check user parameters are valid before continuing.
-            bool continueReading = this.ValidateParameters();
-            if (!continueReading)
+            bool continuePresenting = this.ValidateParameters();
+            if (!continuePresenting)
             {
                 return;
             }
@@ -181,7 +177,7 @@ namespace AutoPresentation
 
             try
             {
-                // Disable the start reading button while working
+                // Disable the start presenting button while working
                 this.startPresentingButton.Enabled = false;
                 // Pumps messages so the disabled button repaints before the script is built on the
                 // UI thread.
@@ -226,7 +222,7 @@ namespace AutoPresentation
             catch
             {
                 // Reset values to defaults ...
-                this.presentingSpeedTrackBar.Value = MainForm.DefaultReadingSpeed;
+                this.presentingSpeedTrackBar.Value = MainForm.DefaultPresentingSpeed;
                 this.numberMovesTextBox.Text = MainForm.DefaultNumberMovesPerPage + "";
             }
 
@@ -445,7 +441,7 @@ namespace AutoPresentation
             this.startPresentingButton.TabIndex = 6;
             this.startPresentingButton.Text = "Start presenting";
             this.startPresentingButton.UseVisualStyleBackColor = true;
-            this.startPresentingButton.Click += new System.EventHandler(this.startReadingButton_Click);
+            this.startPresentingButton.Click += new System.EventHandler(this.startPresentingButton_Click);
             // 
             // advancedTabPage
             // 
