@@ -147,7 +147,7 @@ namespace AutoPresentation
                         fullText = fullText.Substring(curIndex + 1);
                         curCol++;
                     }
-                    csvData[curRow, curCol] = fullText.Substring(0);
+                    csvData[curRow, curCol] = fullText;
                 }
 
                 curRow++;
@@ -201,7 +201,7 @@ namespace AutoPresentation
                         fullText = fullText.Substring(curIndex + 1);
                         curCol++;
                     }
-                    csvData[curRow, curCol] = fullText.Substring(0);
+                    csvData[curRow, curCol] = fullText;
                 }
 
                 curRow++;
@@ -252,7 +252,7 @@ namespace AutoPresentation
 
             // The text after the last comma, or the whole row if it has no comma, becomes the
             // final element.
-            outArray[vectorIndex] = row.Substring(0);
+            outArray[vectorIndex] = row;
 
             return outArray;
         }

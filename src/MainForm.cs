@@ -72,32 +72,26 @@ namespace AutoPresentation
 
         /// <summary>
         /// Only the move count can fail. The trackbar value is always an integer within its range,
-        /// so reading it here cannot fail.
+        /// so it needs no check.
         /// </summary>
         private bool ValidateParameters()
         {
-            bool result = false;
-
             // Validate all parameters
-            int presentingSpeed = Convert.ToInt32(this.presentingSpeedTrackBar.Value);
-
             // Check that numberMoves textbox contains valid integer
             try
             {
                 // Convert.ToInt32 throws on empty, non-numeric or out-of-range text. A negative
                 // number passes this check and later yields a script with no key presses.
-                int numberMoves = Convert.ToInt32(this.numberMovesTextBox.Text);
+                Convert.ToInt32(this.numberMovesTextBox.Text);
             }
             catch
             {
                 MessageBox.Show("Error: enter a valid integer number for \"Number of moves\".");
-                return result;
+                return false;
             }
 
             // All parameters validated successfully
-            result = true;
-
-            return result;
+            return true;
         }
 
         /// <summary>
@@ -108,7 +102,7 @@ namespace AutoPresentation
         private void CreateConfigurationFile()
         {
             // Create a configuration based on various user selected parameters.
-            int presentingSpeed = Convert.ToInt32(this.presentingSpeedTrackBar.Value) * MainForm.TimeDelayFactor;  // Time delay after moving mouse between pages
+            int presentingSpeed = this.presentingSpeedTrackBar.Value * MainForm.TimeDelayFactor;  // Time delay after moving mouse between pages
             // Never used, because the parse below either assigns a value or returns.
             int numberMoves = MainForm.DefaultNumberMovesPerPage;
 
@@ -186,16 +180,15 @@ namespace AutoPresentation
                 this.CreateConfigurationFile();
 
                 // Can run script in background
-                object argument = new object();
                 // The wrapped object is unused; DoWork reads only the two properties set below.
-                BackgroundScriptExecutionArguments args = new BackgroundScriptExecutionArguments(argument);
+                BackgroundScriptExecutionArguments args = new BackgroundScriptExecutionArguments(new object());
 
                 args.ScriptToExecute = this.configurationFileContents;
                 // One pass through the script. Cancellation is still checked before each row.
                 args.NumberRepeats = 1;
 
                 // Launch the background worker.
-                this.backgroundWorker1.RunWorkerAsync((object)args);
+                this.backgroundWorker1.RunWorkerAsync(args);
             }
             catch (Exception)
             {

@@ -136,9 +136,7 @@ namespace AutoPresentation
         public static bool Comment_Function(string comment)
         {
             // this function does nothing :-)
-            bool result = false;
-            result = true;
-            return result;
+            return true;
         }
 
         // Simulation of Wait function of CLW
@@ -149,13 +147,11 @@ namespace AutoPresentation
         /// <returns>true if ok.</returns>
         public static bool Wait_Function(string timeStr)
         {
-            bool result = false;
             // Convert.ToInt32 on null gives 0, while non-numeric text throws. A negative value
             // other than -1 makes Thread.Sleep throw, and -1 waits forever.
             int time = Convert.ToInt32(timeStr);
             System.Threading.Thread.Sleep(time);
-            result = true;
-            return result;
+            return true;
         }
 
         // Simulation of LeftClick function in CLW
@@ -167,17 +163,13 @@ namespace AutoPresentation
         /// <returns>true if ok.</returns>
         public static bool LeftClick_Function(string xStr, string yStr)
         {
-            bool result = false;
-
             // Convert those coordinates into Points
             Point left = new Point(Convert.ToInt32(xStr), Convert.ToInt32(yStr));
 
             // Perform the actual virtual left click
             ScriptFunctions.SendLeftClick(left);
 
-            result = true;
-
-            return result;
+            return true;
         }
 
         // Simulation of RightClick function in CLW
@@ -189,17 +181,13 @@ namespace AutoPresentation
         /// <returns>true if ok.</returns>
         public static bool RightClick_Function(string xStr, string yStr)
         {
-            bool result = false;
-
             // Convert those coordinates into Points
             Point right = new Point(Convert.ToInt32(xStr), Convert.ToInt32(yStr));
 
             // Perform the actual virtual right click
             ScriptFunctions.SendRightClick(right);
 
-            result = true;
-
-            return result;
+            return true;
 
         }
 
@@ -213,8 +201,6 @@ namespace AutoPresentation
         /// <returns>true if ok.</returns>
         public static bool Drag_Function(string xStartStr, string yStartStr, string xEndStr, string yEndStr)
         {
-            bool result = false;
-
             // All four coordinates are parsed before any mouse action, so a bad value causes no
             // partial drag.
             Point start = new Point(Convert.ToInt32(xStartStr), Convert.ToInt32(yStartStr));
@@ -223,9 +209,7 @@ namespace AutoPresentation
             // Perform the actual virtual drag
             ScriptFunctions.SendDrag(start, end);
 
-            result = true;
-
-            return result;
+            return true;
         }
 
         // Simulation of SendKeys function in CLW
