@@ -35,13 +35,13 @@ void mouse_event(unsigned int dwFlags, unsigned int dx, unsigned int dy, unsigne
     Display *display = XOpenDisplay(NULL);
 
     if (dwFlags & MOUSEEVENTF_LEFTDOWN)
-        fake_button(display, 1, Button1Mask, True);
+        fake_button(display, Button1, Button1Mask, True);
     if (dwFlags & MOUSEEVENTF_LEFTUP)
-        fake_button(display, 1, Button1Mask, False);
+        fake_button(display, Button1, Button1Mask, False);
     if (dwFlags & MOUSEEVENTF_RIGHTDOWN)
-        fake_button(display, 3, Button3Mask, True);
+        fake_button(display, Button3, Button3Mask, True);
     if (dwFlags & MOUSEEVENTF_RIGHTUP)
-        fake_button(display, 3, Button3Mask, False);
+        fake_button(display, Button3, Button3Mask, False);
 
     XCloseDisplay(display);
 }
