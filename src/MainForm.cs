@@ -13,7 +13,7 @@ namespace AutoPresentation
     public class MainForm : Form
     {
         /// <summary>
-        /// Not read by any shown code; the persisted setting and the designer value supply the
+        /// Not read anywhere; the persisted setting and the designer value supply the
         /// defaults that are used.
         /// </summary>
         private const int DefaultNumberPages = 20;
@@ -142,10 +142,10 @@ namespace AutoPresentation
                 this.configurationFileContents = fileConfiguration;
 
                 // Store the selected user settings (to make them persistent) using the Settings class
-                Properties.Settings.Default.PresentingSpeed = presentingSpeed / MainForm.TimeDelayFactor;
-                Properties.Settings.Default.NumberMovesPerPage = numberMoves;
+                Settings.Default.PresentingSpeed = presentingSpeed / MainForm.TimeDelayFactor;
+                Settings.Default.NumberMovesPerPage = numberMoves;
                 // Save writes user-scoped settings, so the values survive restarts.
-                AutoPresentation.Properties.Settings.Default.Save();
+                Settings.Default.Save();
 
             }
             catch (Exception)
